@@ -40,6 +40,7 @@ public class Global : MonoBehaviour
 
     public void starttimer()
     {
+        gameStart = true;
         StartCoroutine("StartTimer");
     }
     /// <summary>
