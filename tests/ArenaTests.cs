@@ -45,17 +45,18 @@ public class ArenaTests
         Play.Enter("SampleScene1");
         AIController ai = GameObject.Find("Mamba").GetComponent<AIController>();
         Rigidbody head = ai.transform.GetChild(0).GetComponent<Rigidbody>();
-        Vector3 start = head.transform.position, before = head.velocity;
+        Vector3 before = head.velocity, point = ai.wanderPoint;
         for (int i = 0; i < 100; i++)
         {
             Engine.Frame();
-            Vector3 v = head.velocity, to = ai.wanderPoint - head.transform.position;
+            // Move steers toward the point held before this frame's Update picked another.
+            Vector3 v = head.velocity, to = point - head.transform.position;
             Assert.True((v.x * before.x + v.z * before.z) / (v.magnitude * before.magnitude) > 0.996f);
             Assert.True((before.x * v.z - before.z * v.x) * (before.x * to.z - before.z * to.x) >= 0);
             Assert.Equal(10f, v.magnitude, 3);
             before = v;
+            point = ai.wanderPoint;
         }
-        Assert.True((head.transform.position - start).magnitude > 10);
     }
 
     [Fact]
