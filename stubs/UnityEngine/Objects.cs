@@ -82,8 +82,6 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
-
         public bool activeSelf { get { return active; } }
 
         public void SetActive(bool value)
@@ -130,7 +128,7 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
 
-        public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+        public string tag { get { return gameObject.tag; } }
 
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
