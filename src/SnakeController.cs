@@ -89,11 +89,11 @@ public class SnakeController : MonoBehaviour
         // never lowered here.
         if (_targetScale < this.scale)
         {
-            this._targetScale += 0.2f * Time.fixedDeltaTime;
+            this._targetScale += 0.2f * Time.deltaTime;
         }
         if (_targetSpeed < speed)
         {
-            _targetSpeed += 1f * Time.fixedDeltaTime;
+            _targetSpeed += 1f * Time.deltaTime;
         }
         // The loop contact is cleared once its sample has been trimmed off the trail.
         if (contactTail != Vector3.zero)
@@ -176,11 +176,13 @@ public class SnakeController : MonoBehaviour
     private void AddNode(bool collider = true)
     {
         nodeCount++;
+        // The tail is read before the new node becomes the last child.
+        Transform end = EndNode;
         GameObject node = Instantiate(nodePrefab, transform);
         Transform t = node.transform;
         // The new node starts at the current tail pose and shares the head's material.
-        t.position = EndNode.position;
-        t.rotation = EndNode.rotation;
+        t.position = end.position;
+        t.rotation = end.rotation;
         node.GetComponent<Renderer>().material = Head.GetComponent<Renderer>().material;
         if (!collider)
         {

@@ -11,6 +11,10 @@ public class TutoTwo : MonoBehaviour
         // Cleared before requesting the load, so the next scene reads gameStart as false.
         Global.gameStart = false;
 
-        SceneManager.LoadScene("SampleScene1");
+        // Only an eaten item moves on; when its scene unloads, the load already asked for stands.
+        if (gameObject.scene.isLoaded)
+        {
+            SceneManager.LoadScene("SampleScene1");
+        }
     }
 }

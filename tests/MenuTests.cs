@@ -38,9 +38,6 @@ public class MenuTests
         Play.Menu().startgame();
         Engine.Frame();
         Assert.Equal("Tutorial", SceneManager.GetActiveScene().name);
-        // Unloading the tutorial destroys its item, whose TutoTwo asks for SampleScene1; the menu
-        // is loaded again after that.
-        Scenes.Load("GiveTheName");
         Scenes.Load("GiveTheName");
         Engine.Frame();
         Object.FindObjectOfType<GetTheName>().startgame();

@@ -4,6 +4,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using UnityEngine.SceneManagement;
 
 namespace UnityEngine
 {
@@ -74,6 +75,9 @@ namespace UnityEngine
         internal List<Component> components = new List<Component>();
         internal bool kept;
         private bool active = true;
+
+        // The scene that was loaded when the object was made.
+        public Scene scene { get; } = Engine.scene;
 
         public GameObject(string name)
         {
