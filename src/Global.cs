@@ -58,7 +58,7 @@ public class Global : MonoBehaviour
     /// <summary>
     /// Comparison for Array.Sort. A null sorts before any snake, and two nulls compare equal.
     /// </summary>
-    int killedcomparaison(GameObject a, GameObject b)
+    int CompareByScale(GameObject a, GameObject b)
     {
         if (a == null)
         {
@@ -79,7 +79,7 @@ public class Global : MonoBehaviour
     {
         // Sorts ascending by scale, so the largest snakes end up last. The three labels read the
         // last three entries, which needs at least three players.
-        System.Array.Sort(OurPlayers, killedcomparaison);
+        System.Array.Sort(OurPlayers, CompareByScale);
         first.GetComponent<Text>().text = "1 - " + OurPlayers[OurPlayers.Length - 1].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePostion>().name;
         second.GetComponent<Text>().text = "2 - " + OurPlayers[OurPlayers.Length - 2].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePostion>().name;
         third.GetComponent<Text>().text = "3 - " + OurPlayers[OurPlayers.Length - 3].transform.GetChild(0).transform.GetChild(1).GetComponent<NamePostion>().name;
