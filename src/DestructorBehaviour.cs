@@ -19,14 +19,14 @@ public class DestructorBehaviour : MonoBehaviour
         // Only one fade path runs per scene: scenes whose name contains "SampleScene" fade in
         // Update, and every other scene uses this coroutine.
         if (!SceneManager.GetActiveScene().name.Contains("SampleScene"))
-            StartCoroutine("cc"); // Starts the 'cc' coroutine.
+            StartCoroutine("FadeInOut");
     }
 
     /// <summary>
     ///     Coroutine.
     ///     Fades the object in and out, then destroys it.
     /// </summary>
-    private IEnumerator cc()
+    private IEnumerator FadeInOut()
     {
         // Fade in object render.
         GetComponent<Renderer>().material.DOFade(1, 0.5f);
