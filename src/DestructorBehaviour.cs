@@ -97,7 +97,7 @@ public class DestructorBehaviour : MonoBehaviour
             }
 
             // Explosion effect.
-            var eatParticle = Instantiate(explosionparticle, col.gameObject.transform.GetChild(0).transform.position,
+            Instantiate(explosionparticle, col.gameObject.transform.GetChild(0).transform.position,
                 transform.rotation);
 
             // Destroys the object being overlapped.
