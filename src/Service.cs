@@ -251,8 +251,7 @@ public class Service : MonoBehaviour {
 
     public void GetValueOfVideoCallback(string str)
     {
-        int order_num1 = int.Parse(str);
-        GlobalValue.VideoAppear = order_num1;
+        GlobalValue.VideoAppear = int.Parse(str);
 
     }
 
@@ -266,8 +265,7 @@ public class Service : MonoBehaviour {
 
     public void GetValueOfCommentCallback(string str)
     {
-        int order_num2 = int.Parse(str);
-        GlobalValue.CommentAppear = order_num2;
+        GlobalValue.CommentAppear = int.Parse(str);
 
     }
 
@@ -349,10 +347,10 @@ public class Service : MonoBehaviour {
 
     public void GetBudanCallback(string str)
     {
-        int str1 = int.Parse(str);
-        if (str1 != 0)
+        int order = int.Parse(str);
+        if (order != 0)
         {
-            order_num = str1;
+            order_num = order;
             GetPayCallback("true");
         }
     }
@@ -367,8 +365,7 @@ public class Service : MonoBehaviour {
 
     public void GetShowAdsLevel(string str)
     {
-        int str1 = int.Parse(str);
-        GlobalValue.GetShowAdsLevel = str1;
+        GlobalValue.GetShowAdsLevel = int.Parse(str);
     }
 
 
