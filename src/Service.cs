@@ -517,8 +517,8 @@ public class Service : MonoBehaviour {
 
     public void OpenInfo()
     {
-        GameObject PanelNaviation = GameObject.Find("Canvas");
-        GameObject model = PanelNaviation.transform.Find("Information").gameObject;
+        GameObject PanelCanvas = GameObject.Find("Canvas");
+        GameObject model = PanelCanvas.transform.Find("Information").gameObject;
         if (model != null)
         {
             model.SetActive(true);
