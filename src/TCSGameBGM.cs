@@ -4,20 +4,17 @@ using UnityEngine.UI;
 public class TCSGameBGM : MonoBehaviour
 {
 	public static TCSGameBGM instance;
-	public TCSGameBGM()
-	{
-	}
 	private void Awake()
 	{
 		// The first copy persists across scene loads; later copies are destroyed before they
 		// start.
 		if (instance)
 		{
-			DestroyImmediate(base.gameObject);
+			DestroyImmediate(gameObject);
 		}
 		else
 		{
-			DontDestroyOnLoad(base.gameObject);
+			DontDestroyOnLoad(gameObject);
 			instance = this;
 		}
 	}

@@ -3,9 +3,6 @@ using UnityEngine.SceneManagement;
 
 public class TutoTwo : MonoBehaviour
 {
-    public TutoTwo()
-    {
-    }
     private void OnDestroy()
     {
         // Cleared before requesting the load, so the next scene reads gameStart as false.
